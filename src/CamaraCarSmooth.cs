@@ -54,6 +54,25 @@ public class CamaraCarSmooth : MonoBehaviour
         transform.position = transform.position - transform.rotation * Vector3.forward * distancia;
     }
     
+    /// <summary>
+    /// A null target stops the camera following, where it stands.
+    /// </summary>
+    public virtual void SetTarget (GameObject t)
+    {
+        target = t;
+        enabled = t != null;
+    }
+    
+    public virtual void SetAltura (float a)
+    {
+        altura = a;
+    }
+    
+    public virtual void SetDistancia (float d)
+    {
+        distancia = d;
+    }
+    
     public virtual Quaternion GiroSmoothMantis (Quaternion origen, Quaternion destino, float smooth)
     {
         return default(Quaternion);

@@ -11,7 +11,7 @@ public class CambioCamara : MonoBehaviour
     public GUITexture boton_cambio_camara;
     private bool boton_cambio_camara_pulsado;
     private int estado_camara;
-    private CarSmoothFollow script_camara_exterior;
+    private CamaraCarSmooth script_camara_exterior;
     private CamaraCabina script_camara_cabina;
     private GameObject camara_exterior;
     private GameObject camara_cabina;
@@ -33,7 +33,7 @@ public class CambioCamara : MonoBehaviour
     {
         camara_exterior.SetActive(true);
         camara_cabina.SetActive(false);
-        script_camara_exterior = (CarSmoothFollow) camara_exterior.GetComponent(typeof(CarSmoothFollow));
+        script_camara_exterior = (CamaraCarSmooth) camara_exterior.GetComponent(typeof(CamaraCarSmooth));
         script_camara_cabina = (CamaraCabina) camara_cabina.GetComponent(typeof(CamaraCabina));
         // Start at 0 and advance immediately, so the first view shown is state 1, the close
         // outside preset.

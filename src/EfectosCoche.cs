@@ -153,6 +153,10 @@ public class EfectosCoche : MonoBehaviour {
         EfectosSuperficies();
         EfectosParticulasDerrape();
         EfectoDrifting();
+
+        if(driftando){
+            script_pool_manager.ActivarHumoDerrape(gameObject);
+        }
     }
 
     public virtual void Update () {
@@ -496,14 +500,13 @@ public class Motor : MonoBehaviour {
 
             }else{
                 
-                // In gear 0 there are two lerps in a row, the second toward half of the first
-                // one's target, so it pulls the value back down.
+                // Gear 0 eases toward twice the target of the other gears.
                 if(marcha_actual == 0){
                         rpm = Mathf.Lerp(rpm, 10 * Mathf.Abs(rueda_delantera_derecha.rpm) * script_parametros_coche.GetGearRatio(marcha_actual), 0.2f);
 
+                }else{
+                        rpm = Mathf.Lerp(rpm, 5 * Mathf.Abs(rueda_delantera_derecha.rpm) * script_parametros_coche.GetGearRatio(marcha_actual), 0.2f);
                 }
-                
-                rpm = Mathf.Lerp(rpm, 5 * Mathf.Abs(rueda_delantera_derecha.rpm) * script_parametros_coche.GetGearRatio(marcha_actual), 0.2f);
 
             }
 

@@ -60,7 +60,7 @@ public class GameLogic : MonoBehaviour
 
     private EfectosCoche script_efectos_coche = default(EfectosCoche);
 
-    private CarSmoothFollow script_camara_exterior = default(CarSmoothFollow);
+    private CamaraCarSmooth script_camara_exterior = default(CamaraCarSmooth);
 
     private ControlSentidoVehiculo script_control_sentido_vehiculo = default(ControlSentidoVehiculo);
 
@@ -118,7 +118,7 @@ public class GameLogic : MonoBehaviour
         script_modo_gymcana = (GUIModoGymcana)GetComponent(typeof(GUIModoGymcana));
         script_cronometro = (am)GetComponent(typeof(am));
         script_gestionar_salida = (GestionarSalida)GetComponent(typeof(GestionarSalida));
-        script_camara_exterior = (CarSmoothFollow)GameObject.Find("CamaraExterior").GetComponent(typeof(CarSmoothFollow));
+        script_camara_exterior = (CamaraCarSmooth)GameObject.Find("CamaraExterior").GetComponent(typeof(CamaraCarSmooth));
         VariablesGlobales.tiempo_final_prueba = 0;
         VariablesGlobales.tiempo_final_prueba_texto = string.Empty;
         VariablesGlobales.reproducir_musica = false;

@@ -33,8 +33,8 @@ public class GeneradorEscenario : MonoBehaviour {
 	/// Awake runs before any Start, so the scenery is active before other scripts look for it.
 	/// </summary>
 	void Awake () {
-		// The integer overload excludes the maximum.
-		escenario_aleatorio = Random.Range( 0, 5 );
+		// The integer overload excludes the maximum, so this picks one of the four sceneries.
+		escenario_aleatorio = Random.Range( 0, 4 );
 		
 		if ( escenario_aleatorio == 0 ){
 		

@@ -201,8 +201,8 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 								if (boton_main_menu_pulsado == si) {
 										mostrar_menu_ajustes = false;		
 										boton_main_menu_pulsado = false;
-										// timeScale and listener volume stay at 0 here, so
-										// whatever loads next has to restore them.
+										Time.timeScale = 1;
+										AudioListener.volume = 1;
 										VariablesGlobales.reproducir_musica = true;
 										Application.LoadLevel ("ESCENA_INTERMEDIA_INTERSTICIAL");
 								} else
@@ -222,16 +222,13 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
                                 //SI SE PULSA EL BOTON RESTAURAR PARAMETROS INICIALES -> PONER TODOS LOS PARAMETROS DEL MENU AL VALOR ORIGINAL
 								if (boton_restaurar_pulsado == si) {
 										boton_restaurar_pulsado = false;
-										// The mark is shown before reading the assist value back,
-										// so it can disagree with ayuda_direccion_activada if the
-										// restored default is off.
-										gui_seleccion_ayuda_direccion.gameObject.SetActive (true);
 										script_parametros_coche.RestaurarParametrosIniciales ();
 										// The local copies are refreshed after the restore because
 										// the sliders and Continue read these fields, not the car.
 										ajuste_sensibilidad_controles = script_parametros_coche.GetSensibilidadControles ();
 										ajuste_input_frenos = script_parametros_coche.GetInputFrenos ();
 										ayuda_direccion_activada = script_parametros_coche.GetAyudaDireccion ();
+										gui_seleccion_ayuda_direccion.gameObject.SetActive (ayuda_direccion_activada);
 								} else
 											
                                 //SI SE ACTIVA EL CONTROL DE SONIDO DEL MOTOR, DEPENDIENDO DEL ESTADO ACTUAL, DESACTIVAR O ACTIVAR SONIDOS

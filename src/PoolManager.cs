@@ -24,6 +24,7 @@ public class PoolManager : MonoBehaviour
 
     public virtual void Awake()
     {
+        InstanciarHumoDerrape_Pool();
     }
 
     /// <summary>
