@@ -316,7 +316,7 @@ namespace UnityEngine
         static void DestroyNow(Object o)
         {
             var g = o as GameObject;
-            if (g == null)
+            if (ReferenceEquals(g, null))
             {
                 var c = (Component)o;
                 c.gameObject.components.Remove(c);

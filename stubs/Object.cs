@@ -137,7 +137,7 @@ namespace UnityEngine
     }
 
     // Local position and rotation are kept against the parent, so children follow it.
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -174,6 +174,9 @@ namespace UnityEngine
                 rotation = r;
             }
         }
+
+        // Its children, as foreach over a transform gives them in Unity.
+        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         internal void Adopt(Transform parentCopy)
         {
