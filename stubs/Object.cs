@@ -21,7 +21,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object o) { return o is Object u ? this == u : o == null && !Alive(this); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         internal Object Copy() { return (Object)MemberwiseClone(); }
 
@@ -42,8 +41,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         internal List<Component> components = new List<Component>();
         internal bool active = true, asset, persistent;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, true) { }
 
@@ -99,7 +96,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
         public GUIText guiText { get { return gameObject.guiText; } }
