@@ -43,9 +43,9 @@ public class CamaraCarSmooth : MonoBehaviour
     
     public virtual void LateUpdate ()
     {
-        diferencia_angulos_camara_target = transform.eulerAngles.y - target.transform.eulerAngles.y;
-        // The blend factor grows with the angle gap between camera and car, so large gaps are
-        // closed faster.
+        diferencia_angulos_camara_target = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, target.transform.eulerAngles.y));
+        // The blend factor grows with the size of the angle gap between camera and car, taken the
+        // short way round, so large gaps are closed faster whichever way the car turns.
         aux = diferencia_angulos_camara_target * Time.deltaTime * 100 * smooth_rotacion;
         transform.rotation = Quaternion.Lerp(transform.rotation, target.transform.rotation, aux);
         transform.position = new Vector3(target.transform.position.x, target.transform.position.y + altura, target.transform.position.z);

@@ -251,4 +251,19 @@ public class CocheTest : Prueba
         Assert.Equal(10f, exterior.altura);
         Assert.Equal(30f, exterior.distancia);
     }
+
+    [Fact]
+    public void ChaseCameraTurnsTowardTheCarWhicheverWayItTurns()
+    {
+        // From yaw 0, right to 40 and left to 320.
+        foreach (float giro in new[] { 40f, 320f })
+        {
+            Cargar();
+            Host.Frame();
+            var exterior = En<CamaraCarSmooth>("CamaraExterior");
+            Coche.transform.eulerAngles = new Vector3(0, giro, 0);
+            Host.Run(1);
+            Assert.InRange(exterior.transform.eulerAngles.y, giro - 2, giro + 2);
+        }
+    }
 }
