@@ -170,6 +170,8 @@ public class EfectosCoche : MonoBehaviour {
                 estela_ruedas_tierra_1.enableEmission = estela_ruedas_tierra_0.enableEmission;
                 estela_ruedas_tierra_0.startSpeed = velocidad_rigidbody;
                 estela_ruedas_tierra_1.startSpeed = estela_ruedas_tierra_0.startSpeed;
+                estela_ruedas_nieve_0.enableEmission = false;
+                estela_ruedas_nieve_1.enableEmission = estela_ruedas_nieve_0.enableEmission;
 
                 sound_tierra.mute = false;
             }else if((velocidad_rigidbody > 10) && ((superficie == "Nieve") || (superficie == "BaseNieve"))){
@@ -177,6 +179,8 @@ public class EfectosCoche : MonoBehaviour {
                 estela_ruedas_nieve_1.enableEmission = estela_ruedas_nieve_0.enableEmission;
                 estela_ruedas_nieve_0.startSpeed = velocidad_rigidbody;
                 estela_ruedas_nieve_1.startSpeed = estela_ruedas_nieve_0.startSpeed;
+                estela_ruedas_tierra_0.enableEmission = false;
+                estela_ruedas_tierra_1.enableEmission = estela_ruedas_tierra_0.enableEmission;
 
                 sound_tierra.mute = false;
             }else{
@@ -208,16 +212,16 @@ public class EfectosCoche : MonoBehaviour {
     */
     public virtual void ComprobarContactoSuperficie(){
         // Two passes of GetGroundHit: this all-airborne case and the any-wheel-airborne case below
-        // set the same flags, so one lifted wheel already counts as off the ground. The out hits
-        // are refreshed every physics step here, and EfectosParticulasDerrape reads the rear ones
-        // later in the same step.
+        // set the same flags, so one lifted wheel already counts as off the ground. The second pass
+        // uses | so all four out hits are refreshed every physics step here, and
+        // EfectosParticulasDerrape and EfectoDrifting read the rear ones later in the same step.
         if(!rueda_delantera_derecha.GetGroundHit (out ground_hit_rueda_delantera_derecha) && !rueda_delantera_izquierda.GetGroundHit (out ground_hit_rueda_delantera_izquierda) && !rueda_trasera_derecha.GetGroundHit (out ground_hit_rueda_trasera_derecha) && !rueda_trasera_izquierda.GetGroundHit (out ground_hit_rueda_trasera_izquierda)){
             sonido_motor.mute = true;
             aplicamos_fuerza_auxiliar = true;
             shadow.SetActive(false);
             sobre_suelo = false;
         }
-        else if(!rueda_delantera_derecha.GetGroundHit (out ground_hit_rueda_delantera_derecha) || !rueda_delantera_izquierda.GetGroundHit (out ground_hit_rueda_delantera_izquierda) || !rueda_trasera_derecha.GetGroundHit (out ground_hit_rueda_trasera_derecha) || !rueda_trasera_izquierda.GetGroundHit (out ground_hit_rueda_trasera_izquierda)){
+        else if(!rueda_delantera_derecha.GetGroundHit (out ground_hit_rueda_delantera_derecha) | !rueda_delantera_izquierda.GetGroundHit (out ground_hit_rueda_delantera_izquierda) | !rueda_trasera_derecha.GetGroundHit (out ground_hit_rueda_trasera_derecha) | !rueda_trasera_izquierda.GetGroundHit (out ground_hit_rueda_trasera_izquierda)){
             sonido_motor.mute = true;
             aplicamos_fuerza_auxiliar = true;
             shadow.SetActive(false);
@@ -277,22 +281,33 @@ public class EfectosCoche : MonoBehaviour {
                 sound_derrape.mute = false; //Efectos sonoros del derrape.
                 sound_derrape.volume = 0.4f; //Efectos sonoros de derrape cuando se da el suficiente derrape.
 
-                // Particle objects are only switched on here and only switched off in the branch
-                // below, so changing surface mid-skid can leave the previous surface's particles
-                // active.
+                // Each surface switches on its own particle objects and off the other surfaces',
+                // so changing surface mid-skid leaves only the new surface's particles active.
                 if (superficie == "Asfalto"){
                    objeto_particulas_derrape_asfalto_0.SetActive (true);
                    objeto_particulas_derrape_asfalto_1.SetActive (true);
+                    objeto_particulas_derrape_tierra_0.SetActive (false);
+                    objeto_particulas_derrape_tierra_1.SetActive (false);
+                    objeto_particulas_derrape_nieve_0.SetActive (false);
+                    objeto_particulas_derrape_nieve_1.SetActive (false);
                     trail_derrape.SetActive(true);
                 }else if (superficie == "Tierra"){
                     objeto_particulas_derrape_tierra_0.SetActive (true);
                     objeto_particulas_derrape_tierra_1.SetActive (true);
+                    objeto_particulas_derrape_asfalto_0.SetActive (false);
+                    objeto_particulas_derrape_asfalto_1.SetActive (false);
+                    objeto_particulas_derrape_nieve_0.SetActive (false);
+                    objeto_particulas_derrape_nieve_1.SetActive (false);
                     trail_derrape.SetActive(true);
                     sound_tierra.volume = 0.4f;
                     sound_derrape.volume = 0.4f;           
                 }else if (superficie == "Nieve"){
                     objeto_particulas_derrape_nieve_0.SetActive (true);
                     objeto_particulas_derrape_nieve_1.SetActive (true);
+                    objeto_particulas_derrape_asfalto_0.SetActive (false);
+                    objeto_particulas_derrape_asfalto_1.SetActive (false);
+                    objeto_particulas_derrape_tierra_0.SetActive (false);
+                    objeto_particulas_derrape_tierra_1.SetActive (false);
                     trail_derrape.SetActive(true);
                     sound_tierra.volume = 0.4f; //Efectos sonoros de derrape cuando se da el suficiente derrape sobre nieve.
                     sound_derrape.volume = 0.4f;

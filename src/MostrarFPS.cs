@@ -37,6 +37,9 @@ public class MostrarFPS : MonoBehaviour
     
     public virtual void Update ()
     {
+        // While paused the frame time is 0 and 0 / 0 would make the sum NaN, so such frames
+        // count for nothing.
+        if (Time.deltaTime == 0) return;
         timeleft -= Time.deltaTime;
         // Sums instantaneous rates scaled by timeScale; averaging over the frame count gives the
         // shown value, e.g. 30 frames summing 1800 shows 60.00.
