@@ -178,7 +178,7 @@ public static class EscenaCarrera
 
         var logica = Objeto("GameLogic");
         logica.AddComponent<GameLogic>();
-        logica.AddComponent<am>();
+        logica.AddComponent<CronometroCarrera>();
         var gui_carrera = logica.AddComponent<GUICarrera>();
         gui_carrera.guitext_mensaje = Texto("Mensaje");
         logica.AddComponent<GUIModoGymcana>().guitext_puntuacion_gymcana = Texto("PuntuacionGymcana");
@@ -245,7 +245,7 @@ public static class EscenaCarrera
     {
         var resultado = Con<EscenaResultadoPruebaGymcana>("EscenaResultado");
         resultado.gameObject.AddComponent<AudioSource>().clip = new AudioClip("click", 0.2f);
-        resultado.script_cronometro = resultado.gameObject.AddComponent<am>();
+        resultado.script_cronometro = resultado.gameObject.AddComponent<CronometroCarrera>();
         resultado.guitext_texto_experiencia_conseguida = Texto("TextoExperienciaConseguida");
         resultado.guitext_texto_experiencia_total = Texto("TextoExperienciaTotal");
         resultado.guitext_texto_tiempo_realizado = Texto("TextoTiempoRealizado");

@@ -42,7 +42,7 @@ public class EscenaResultadoPruebaGymcana : MonoBehaviour
 
 	private Vector2 input_position;
 
-	public am script_cronometro;
+	public CronometroCarrera script_cronometro;
 
 	public virtual void Awake()
 	{

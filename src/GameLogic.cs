@@ -54,7 +54,7 @@ public class GameLogic : MonoBehaviour
 
     private GUIModoGymcana script_modo_gymcana = default(GUIModoGymcana);
 
-    private am script_cronometro = default(am);
+    private CronometroCarrera script_cronometro = default(CronometroCarrera);
 
     private GestionarSalida script_gestionar_salida = default(GestionarSalida);
 
@@ -116,7 +116,7 @@ public class GameLogic : MonoBehaviour
     {
         script_informacion_gui_carrera = (GUICarrera)GetComponent(typeof(GUICarrera));
         script_modo_gymcana = (GUIModoGymcana)GetComponent(typeof(GUIModoGymcana));
-        script_cronometro = (am)GetComponent(typeof(am));
+        script_cronometro = (CronometroCarrera)GetComponent(typeof(CronometroCarrera));
         script_gestionar_salida = (GestionarSalida)GetComponent(typeof(GestionarSalida));
         script_camara_exterior = (CamaraCarSmooth)GameObject.Find("CamaraExterior").GetComponent(typeof(CamaraCarSmooth));
         VariablesGlobales.tiempo_final_prueba = 0;

@@ -42,7 +42,7 @@ public class CarreraTest : Prueba
     {
         Cargar();
         var salida = En<GestionarSalida>("GameLogic");
-        var crono = En<am>("GameLogic");
+        var crono = En<CronometroCarrera>("GameLogic");
         Host.Run(2.1f);
         Assert.NotNull(GameObject.Find("Semaforo1"));
         Assert.Null(GameObject.Find("Semaforo2"));
@@ -61,7 +61,7 @@ public class CarreraTest : Prueba
     public void StopwatchShowsMinutesSecondsAndHundredths()
     {
         Cargar();
-        var crono = En<am>("GameLogic");
+        var crono = En<CronometroCarrera>("GameLogic");
         Assert.Equal("01:01:25", crono.ConvertirFloatATiempoExacto(61.25f));
         Assert.Equal("00:00:00", crono.ConvertirFloatATiempoExacto(0));
         Assert.Equal("01:01:20", crono.ConvertirFloatATiempoExacto(34 * 1.8f));

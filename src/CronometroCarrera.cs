@@ -5,7 +5,7 @@ using System;
 /// The run's stopwatch: GameLogic starts it when the car is released and ticks it once a frame.
 /// </summary>
 [Serializable]
-public class am : MonoBehaviour
+public class CronometroCarrera : MonoBehaviour
 {
     private float tiempo_crono;
 
