@@ -32,7 +32,7 @@ public class CamaraCarSmooth : MonoBehaviour
         target = GameObject.FindGameObjectWithTag("Player");
         Vector3 eulerAngles;
         eulerAngles = transform.eulerAngles;
-        { eulerAngles.y = target.transform.eulerAngles.y; }
+        eulerAngles.y = target.transform.eulerAngles.y;
         transform.eulerAngles = eulerAngles;
     }
     

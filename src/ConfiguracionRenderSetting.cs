@@ -30,7 +30,7 @@ public class ConfiguracionRenderSetting : MonoBehaviour
         RenderSettings.fog = true;
         RenderSettings.ambientLight = iluminacion_color_despejado;
         CambiarSkyBoxSoleado();
-        luz.light.intensity = intensidad_luz_despejado;
+        luz.intensity = intensidad_luz_despejado;
     }
     
     public virtual void CambiarSkyBoxSoleado ()

@@ -269,14 +269,12 @@ public class EfectosCoche : MonoBehaviour {
      * Método para gestionar los derrapes del coche y sus estelas, tanto sobre la tierra, nieve o asfalto.
     */
     public virtual void EfectosParticulasDerrape(){
-        bool bucle = true;
-
         if(sobre_suelo == true){
 
             // Skidding starts when drifting or when either rear wheel's absolute sideways slip
             // reaches the minimum from ParametrosCoche. Example: with a minimum of 0.3, slip of
             // -0.35 on one wheel is enough.
-            if(((driftando == bucle) || (Mathf.Abs(ground_hit_rueda_trasera_derecha.sidewaysSlip) >= script_parametros_coche.GetSidewaysSlipMinimoDerrape())) || (Mathf.Abs(ground_hit_rueda_trasera_izquierda.sidewaysSlip) >= script_parametros_coche.GetSidewaysSlipMinimoDerrape())){
+            if((driftando || (Mathf.Abs(ground_hit_rueda_trasera_derecha.sidewaysSlip) >= script_parametros_coche.GetSidewaysSlipMinimoDerrape())) || (Mathf.Abs(ground_hit_rueda_trasera_izquierda.sidewaysSlip) >= script_parametros_coche.GetSidewaysSlipMinimoDerrape())){
                 derrapando = true;
                 sound_derrape.mute = false; //Efectos sonoros del derrape.
                 sound_derrape.volume = 0.4f; //Efectos sonoros de derrape cuando se da el suficiente derrape.
@@ -343,8 +341,6 @@ public class EfectosCoche : MonoBehaviour {
      * Método para gestionar el drifting (corrección de wheelcolliders y salida del drifting).
     */
     public virtual void EfectoDrifting(){
-        bool bucle = true;
-
         // The handbrake only arms the attempt; it stays armed after release until the checks below
         // clear it.
         if(script_control_coche_player.GetFrenoDeManoActivado()){
@@ -354,7 +350,7 @@ public class EfectosCoche : MonoBehaviour {
 
         if(intentar_drifting){
 
-            if(intentar_drifting == bucle){
+            if(intentar_drifting){
                 // This fixed 0.5 threshold sets driftando without clearing it; the block below,
                 // using the configured minimum, decides the final state in the same step.
                 if(Mathf.Abs(ground_hit_rueda_trasera_derecha.sidewaysSlip) >= 0.5f){
@@ -366,7 +362,7 @@ public class EfectosCoche : MonoBehaviour {
             // Only the rear right wheel is read. If its slip is below the configured minimum, the
             // attempt is dropped, so the handbrake must produce enough slip in the same physics
             // step or drifting ends.
-            if(intentar_drifting == bucle && (Mathf.Abs(ground_hit_rueda_trasera_derecha.sidewaysSlip) >= script_parametros_coche.GetSidewaysSlipMinimoDrifting())){
+            if(intentar_drifting && (Mathf.Abs(ground_hit_rueda_trasera_derecha.sidewaysSlip) >= script_parametros_coche.GetSidewaysSlipMinimoDrifting())){
                 driftando = true;
                 script_parametros_coche.EstablecerParametrosWheelColliders (superficie, driftando);
 

@@ -32,7 +32,6 @@ public class EscenaOpciones : MonoBehaviour
 	{
 		// A button press is recorded when a touch begins inside it, but acted on only once every
 		// finger has lifted, so a tap fires on release.
-		bool flag = true;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			if (Input.GetTouch(i).phase == TouchPhase.Began)
@@ -52,12 +51,12 @@ public class EscenaOpciones : MonoBehaviour
 		{
 			// Only one button acts per release; the control settings button takes precedence if
 			// both were pressed.
-			if (boton_control_settings_pulsado == flag)
+			if (boton_control_settings_pulsado)
 			{
 				boton_control_settings_pulsado = false;
 				base.StartCoroutine(CargarEscena("MENU_OPTIONS_CONTROL_SETTINGS"));
 			}
-			else if (boton_reglajes_caja_cambios_pulsado == flag)
+			else if (boton_reglajes_caja_cambios_pulsado)
 			{
 				boton_reglajes_caja_cambios_pulsado = false;
 				base.StartCoroutine(CargarEscena("ESCENA_REGLAJES_CAJA_CAMBIOS"));

@@ -56,7 +56,6 @@ public class EscenaOpcionesControlSetting : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			if (Input.GetTouch(i).phase == TouchPhase.Began)
@@ -84,7 +83,7 @@ public class EscenaOpcionesControlSetting : MonoBehaviour
 		// button is released.
 		if (Input.touchCount == 0)
 		{
-			if (boton_control_botones_0_pulsado == flag)
+			if (boton_control_botones_0_pulsado)
 			{
 				efecto_sonido_boton.PlayOneShot(efecto_sonido_boton.clip);
 				boton_control_botones_0_pulsado = false;
@@ -92,7 +91,7 @@ public class EscenaOpcionesControlSetting : MonoBehaviour
 				EstablecerTextoInfo();
 				MostrarSimboloBotonesActivos();
 			}
-			else if (boton_control_botones_1_pulsado == flag)
+			else if (boton_control_botones_1_pulsado)
 			{
 				efecto_sonido_boton.PlayOneShot(efecto_sonido_boton.clip);
 				boton_control_botones_1_pulsado = false;
@@ -100,7 +99,7 @@ public class EscenaOpcionesControlSetting : MonoBehaviour
 				EstablecerTextoInfo();
 				MostrarSimboloBotonesActivos();
 			}
-			else if (boton_control_volante_joystick_pulsado == flag)
+			else if (boton_control_volante_joystick_pulsado)
 			{
 				efecto_sonido_boton.PlayOneShot(efecto_sonido_boton.clip);
 				boton_control_volante_joystick_pulsado = false;
@@ -108,7 +107,7 @@ public class EscenaOpcionesControlSetting : MonoBehaviour
 				EstablecerTextoInfo();
 				MostrarSimboloBotonesActivos();
 			}
-			else if (boton_guardar_configuracion_pulsado == flag)
+			else if (boton_guardar_configuracion_pulsado)
 			{
 				boton_guardar_configuracion_pulsado = false;
 				// The stored string must be one of "Botones_0", "Botones_1" or "Volante"; any

@@ -39,12 +39,11 @@ public class EscenaPrecarga : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		// The scene name is "ESCENA_JUGABLE_" followed by the active challenge, for example
 		// "ESCENA_JUGABLE_3" when desafio_activo is 3.
-		Application.LoadLevel(RuntimeServices.op_Addition("ESCENA_JUGABLE_", (object)VariablesGlobales.desafio_activo));
+		Application.LoadLevel(RuntimeServices.op_Addition("ESCENA_JUGABLE_", VariablesGlobales.desafio_activo));
 	}
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			if (Input.GetTouch(i).phase == TouchPhase.Began)
@@ -58,14 +57,14 @@ public class EscenaPrecarga : MonoBehaviour
 		}
 		// On release the button and its text are hidden at once, so it cannot be pressed again
 		// during the one second wait.
-		if (Input.touchCount == 0 && boton_continuar_pulsado == flag)
+		if (Input.touchCount == 0 && boton_continuar_pulsado)
 		{
 			boton_continuar_pulsado = false;
 			efecto_sonido_boton.PlayOneShot(efecto_sonido_boton.clip);
 			boton_continuar.gameObject.SetActive(false);
 			texto_boton_continuar.gameObject.SetActive(false);
 			gui_loading.enabled = true;
-			gui_tutorial.guiTexture.enabled = false;
+			gui_tutorial.enabled = false;
 			base.StartCoroutine(Continuar());
 		}
 	}

@@ -48,13 +48,13 @@ public class EscenaReglajesCajaCambios : MonoBehaviour
 		// below fail.
 		if (tipo_reglajes == TipoReglajes.Formula_1)
 		{
-			array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array((IEnumerable)ReglajesCoche.array_velocidad_maxima_marchas_formula_1).ToBuiltin(typeof(float));
-			array_reglajes = (float[])new UnityScript.Lang.Array((IEnumerable)ReglajesCoche.array_reglajes_formula_1).ToBuiltin(typeof(float));
+			array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array(ReglajesCoche.array_velocidad_maxima_marchas_formula_1).ToBuiltin(typeof(float));
+			array_reglajes = (float[])new UnityScript.Lang.Array(ReglajesCoche.array_reglajes_formula_1).ToBuiltin(typeof(float));
 		}
 		else if (tipo_reglajes == TipoReglajes.Rally)
 		{
-			array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array((IEnumerable)ReglajesCoche.array_velocidad_maxima_marchas_rally).ToBuiltin(typeof(float));
-			array_reglajes = (float[])new UnityScript.Lang.Array((IEnumerable)ReglajesCoche.array_reglajes_rally).ToBuiltin(typeof(float));
+			array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array(ReglajesCoche.array_velocidad_maxima_marchas_rally).ToBuiltin(typeof(float));
+			array_reglajes = (float[])new UnityScript.Lang.Array(ReglajesCoche.array_reglajes_rally).ToBuiltin(typeof(float));
 		}
 		// Skin and area sizes are computed once from the screen size at load; a later resolution
 		// change is not picked up.
@@ -73,7 +73,6 @@ public class EscenaReglajesCajaCambios : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			if (Input.GetTouch(i).phase == TouchPhase.Began)
@@ -93,7 +92,7 @@ public class EscenaReglajesCajaCambios : MonoBehaviour
 		{
 			// Speeds reach PlayerPrefs only through this save; leaving any other way discards the
 			// edits.
-			if (boton_guardar_configuracion_pulsado == flag)
+			if (boton_guardar_configuracion_pulsado)
 			{
 				boton_guardar_configuracion_pulsado = false;
 				PlayerPrefs.SetFloat("Marcha_1", array_velocidad_maxima_marchas[0]);
@@ -104,16 +103,16 @@ public class EscenaReglajesCajaCambios : MonoBehaviour
 				PlayerPrefs.SetFloat("Marcha_6", array_velocidad_maxima_marchas[5]);
 				base.StartCoroutine(CargarEscena("ESCENA_INTERMEDIA_INTERSTICIAL"));
 			}
-			else if (boton_restaurar_reglajes_pulsado == flag)
+			else if (boton_restaurar_reglajes_pulsado)
 			{
 				boton_restaurar_reglajes_pulsado = false;
 				if (tipo_reglajes == TipoReglajes.Formula_1)
 				{
-					array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array((IEnumerable)ReglajesCoche.array_velocidad_maxima_marchas_formula_1).ToBuiltin(typeof(float));
+					array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array(ReglajesCoche.array_velocidad_maxima_marchas_formula_1).ToBuiltin(typeof(float));
 				}
 				else if (tipo_reglajes == TipoReglajes.Rally)
 				{
-					array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array((IEnumerable)ReglajesCoche.array_velocidad_maxima_marchas_rally).ToBuiltin(typeof(float));
+					array_velocidad_maxima_marchas = (float[])new UnityScript.Lang.Array(ReglajesCoche.array_velocidad_maxima_marchas_rally).ToBuiltin(typeof(float));
 				}
 			}
 		}
@@ -161,7 +160,7 @@ public class EscenaReglajesCajaCambios : MonoBehaviour
 		GUILayout.Label(RuntimeServices.op_Addition(Mathf.FloorToInt(array_velocidad_maxima_marchas[5]).ToString(), " Km/h"));
 		GUILayout.EndHorizontal();
 		mi_skin.label.normal.textColor = Color.white;
-		GUILayout.Space((float)Screen.height * 0.05f);
+		GUILayout.Space(Screen.height * 0.05f);
 		GUILayout.EndVertical();
 		GUILayout.EndArea();
 	}
@@ -173,17 +172,17 @@ public class EscenaReglajesCajaCambios : MonoBehaviour
 		// Sizes follow the screen width; on a 1280 wide screen the font is 32, labels are 192
 		// wide, sliders are 576 wide and thumbs are 42 square.
 		mi_skin.label.fontSize = Screen.width / 40;
-		mi_skin.label.fixedWidth = (float)Screen.width * 0.15f;
-		ancho_area = (float)Screen.width * 0.9f;
+		mi_skin.label.fixedWidth = Screen.width * 0.15f;
+		ancho_area = Screen.width * 0.9f;
 		// The height comes from the width, not the height: integer division makes it 640 on a 1280
 		// wide screen.
-		alto_area = (float)(Screen.width / 2);
-		pos_x_area = (float)Screen.width * 0.1f;
-		pos_y_area = (float)Screen.height * 0.25f;
+		alto_area = Screen.width / 2;
+		pos_x_area = Screen.width * 0.1f;
+		pos_y_area = Screen.height * 0.25f;
 		mi_skin.horizontalSlider.fixedWidth = ancho_area * 0.5f;
-		mi_skin.horizontalSlider.fixedHeight = (float)(Screen.width / 30);
-		mi_skin.horizontalSliderThumb.fixedHeight = (float)(Screen.width / 30);
-		mi_skin.horizontalSliderThumb.fixedWidth = (float)(Screen.width / 30);
+		mi_skin.horizontalSlider.fixedHeight = Screen.width / 30;
+		mi_skin.horizontalSliderThumb.fixedHeight = Screen.width / 30;
+		mi_skin.horizontalSliderThumb.fixedWidth = Screen.width / 30;
 	}
 
 	public virtual void AjustarGUI()

@@ -108,10 +108,10 @@ public class EscenaSeleccionCoche : MonoBehaviour
                         if (boton_flecha_izquierda.HitTest(input_position))
                         {
                             boton_flecha_izquierda_pulsado = true;
-                            Color color_boton2;
-                            color_boton2 = boton_flecha_izquierda.color;
-                            color_boton2.a = luminosidad_boton_pulsado;
-                            boton_flecha_izquierda.color = color_boton2;
+                            Color color_boton;
+                            color_boton = boton_flecha_izquierda.color;
+                            color_boton.a = luminosidad_boton_pulsado;
+                            boton_flecha_izquierda.color = color_boton;
                         }
                     }
                 }
@@ -134,10 +134,10 @@ public class EscenaSeleccionCoche : MonoBehaviour
                 if (boton_flecha_derecha_pulsado)
                 {
                     boton_flecha_derecha_pulsado = false;
-                    Color color_boton3;
-                    color_boton3 = boton_flecha_derecha.color;
-                    color_boton3.a = luminosidad_boton;
-                    boton_flecha_derecha.color = color_boton3;
+                    Color color_boton;
+                    color_boton = boton_flecha_derecha.color;
+                    color_boton.a = luminosidad_boton;
+                    boton_flecha_derecha.color = color_boton;
                     efecto_sonido_boton.PlayOneShot(clip_sonido_boton, 1);
                     // Wraps to the first car after the last one, e.g. with 6 models index 5 goes
                     // to 0.
@@ -161,10 +161,10 @@ public class EscenaSeleccionCoche : MonoBehaviour
                     if (boton_flecha_izquierda_pulsado)
                     {
                         boton_flecha_izquierda_pulsado = false;
-                        Color color_boton4;
-                        color_boton4 = boton_flecha_izquierda.color;
-                        color_boton4.a = luminosidad_boton;
-                        boton_flecha_izquierda.color = color_boton4;
+                        Color color_boton;
+                        color_boton = boton_flecha_izquierda.color;
+                        color_boton.a = luminosidad_boton;
+                        boton_flecha_izquierda.color = color_boton;
                         efecto_sonido_boton.PlayOneShot(clip_sonido_boton, 1);
                         // Wraps backwards from the first car to the last, e.g. 0 goes to 5 with 6
                         // models.

@@ -126,8 +126,8 @@ public class GameLogic : MonoBehaviour
         variable_contador_balizas_gymcana = 0;
         // Total cones to pass: each tagged Baliza counts once and each GrupoConoDonut group counts
         // as 12, e.g. 10 balizas and 2 donut groups give 10 + 24 = 34.
-        numero_balizas_gymcana = ((System.Array)GameObject.FindGameObjectsWithTag("Baliza")).Length;
-        numero_donuts_gymcana = ((System.Array)GameObject.FindGameObjectsWithTag("GrupoConoDonut")).Length;
+        numero_balizas_gymcana = GameObject.FindGameObjectsWithTag("Baliza").Length;
+        numero_donuts_gymcana = GameObject.FindGameObjectsWithTag("GrupoConoDonut").Length;
         numero_balizas_gymcana += numero_donuts_gymcana * 12;
         // The time limit allows 1.8 seconds per cone, so 34 cones give 61.2 seconds.
         VariablesGlobales.tiempo_limite_prueba = numero_balizas_gymcana * 1.8f;
@@ -148,8 +148,6 @@ public class GameLogic : MonoBehaviour
 
     public virtual void Update()
     {
-        bool cta_0_ = true;
-
         // crono_iniciado latches so IniciarCronometro runs only on the first frame the start is
         // permitted.
         if (script_gestionar_salida.GetSalidaPermitida() && !crono_iniciado)
@@ -160,7 +158,7 @@ public class GameLogic : MonoBehaviour
 
         // The stopwatch must be ticked each frame; it stops advancing as soon as final_carrera is
         // set.
-        if (crono_iniciado == cta_0_ && !final_carrera) script_cronometro.Cronometro();
+        if (crono_iniciado && !final_carrera) script_cronometro.Cronometro();
 
         // final_carrera is set on the coroutine's first line, before its first yield, so this
         // check starts FinalCarrera only once. With zero cones the counts match at once and the

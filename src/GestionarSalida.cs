@@ -78,8 +78,6 @@ public class GestionarSalida : MonoBehaviour
 
     public virtual void Update()
     {
-        bool cta_1_ = true;
-
         if (!salida_permitida)
         {
             if (tiempo_semaforo_1 < Time.time && !semaforo_1_desactivado)
@@ -102,7 +100,7 @@ public class GestionarSalida : MonoBehaviour
 
             if (tiempo_semaforo_4 < Time.time && !semaforo_4_desactivado)
             {
-                semaforo_4.gameObject.gameObject.SetActive(true);
+                semaforo_4.gameObject.SetActive(true);
                 semaforo_4_desactivado = true;
             }
 
@@ -114,7 +112,7 @@ public class GestionarSalida : MonoBehaviour
 
             // Release also requires light 5 to have come on, so the car is never released before
             // the full sequence has been shown, even if a frame is skipped.
-            if (tiempo_salida < Time.time && semaforo_5_desactivado == cta_1_)
+            if (tiempo_salida < Time.time && semaforo_5_desactivado)
             {
                 // Once set, Update skips the whole block, so the lights are switched off only
                 // once.

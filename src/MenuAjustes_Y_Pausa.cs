@@ -83,7 +83,6 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 				// Taps are recorded when a touch begins but acted on only once every finger has
 				// lifted, so one tap triggers at most one action and the buttons that appear never
 				// catch the same touch.
-				bool si = true;
 				for(int i=0;i<Input.touchCount;i++)
 						if (Input.GetTouch (i).phase == TouchPhase.Began)
 						{
@@ -119,7 +118,7 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 				if (Input.touchCount == 0) {
 
 						//SI SE PULSA EL BOTON DE MENU DE AJUSTES -> HACER APARECER TODOS LOS GUITEXTURE ASOCIADOS E INICIALIZAR LAS FUNCIONALIDADES DEL MENU DE AJUSTES
-						if (boton_menu_ajustes_pulsado == si) {
+						if (boton_menu_ajustes_pulsado) {
 								mostrar_menu_ajustes = true;
 								boton_menu_ajustes_pulsado = false;
 								// With timeScale at 0 the car and physics stop, while Update and
@@ -147,7 +146,7 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 								else
 										marcar_silenciar_sonido_musica.gameObject.SetActive (true);
 										
-								if (script_control_sonidos_motor.EstadoSonidoMotor () == si)
+								if (script_control_sonidos_motor.EstadoSonidoMotor ())
 										marcar_silenciar_sonido_motor.gameObject.SetActive (false);
 								else
 										marcar_silenciar_sonido_motor.gameObject.SetActive (true);
@@ -167,7 +166,7 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 						}  
 						else
                                 //SI SE PULSA BOTON CONTINUAR-> QUITAR GUITEXTURE DEL MENU DE AJUSTES E INICIALIZAR LAS FUNCIONES QUE DEFINIAN LOS NUEVOS PARAMETROS DE CONTROL
-								if (boton_continuar_pulsado == si) {
+								if (boton_continuar_pulsado) {
 										mostrar_menu_ajustes = false;		
 										boton_continuar_pulsado = false;
 										Time.timeScale = 1;
@@ -198,7 +197,7 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 								} else
 											
                                 //SI SE PULSA EL BOTON DE VOLVER A MENU PRINCIPAL -> SALIR DE LA ESCENA
-								if (boton_main_menu_pulsado == si) {
+								if (boton_main_menu_pulsado) {
 										mostrar_menu_ajustes = false;		
 										boton_main_menu_pulsado = false;
 										Time.timeScale = 1;
@@ -208,7 +207,7 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 								} else
 
                                 //SI SE PULSA EL BOTON DE ACTIVAR/DESACTIVAR AYUDA A LA DIRECCION -> ESTABLECER TEXTURE SEGUN CORRESPONDA Y BOOLEANO DE PARAMETROS DEL COCHE
-								if (boton_ayuda_direccion_pulsado == si) {
+								if (boton_ayuda_direccion_pulsado) {
 										boton_ayuda_direccion_pulsado = false;
 										if (ayuda_direccion_activada) {
 												ayuda_direccion_activada = false;
@@ -220,7 +219,7 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 								} else
 
                                 //SI SE PULSA EL BOTON RESTAURAR PARAMETROS INICIALES -> PONER TODOS LOS PARAMETROS DEL MENU AL VALOR ORIGINAL
-								if (boton_restaurar_pulsado == si) {
+								if (boton_restaurar_pulsado) {
 										boton_restaurar_pulsado = false;
 										script_parametros_coche.RestaurarParametrosIniciales ();
 										// The local copies are refreshed after the restore because
@@ -232,9 +231,9 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 								} else
 											
                                 //SI SE ACTIVA EL CONTROL DE SONIDO DEL MOTOR, DEPENDIENDO DEL ESTADO ACTUAL, DESACTIVAR O ACTIVAR SONIDOS
-								if (boton_sonido_motor_pulsado == si) {
+								if (boton_sonido_motor_pulsado) {
 										boton_sonido_motor_pulsado = false;
-										if (script_control_sonidos_motor.EstadoSonidoMotor () == si) {
+										if (script_control_sonidos_motor.EstadoSonidoMotor ()) {
 												script_control_sonidos_motor.DesactivarSonidoMotor ();
 												marcar_silenciar_sonido_motor.gameObject.SetActive (true);
 										} else {
@@ -243,7 +242,7 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 										}
 								} else
                                 //SI SE ACTIVA CONTROL DE MUSICA, DEPENDIENDO DEL ESTADO, DESACTIVAR O ACTIVAR SONIDO
-								if (boton_sonido_musica_pulsado == si) {
+								if (boton_sonido_musica_pulsado) {
 										boton_sonido_musica_pulsado = false;
 										if (musica_escena.gameObject.activeSelf) {
 												musica_escena.gameObject.SetActive (false);

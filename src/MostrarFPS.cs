@@ -48,7 +48,7 @@ public class MostrarFPS : MonoBehaviour
         if (timeleft <= 0)
         {
             timeleft = updateInterval;
-            Frames = "" + (accum / frames).ToString("f2");
+            Frames = (accum / frames).ToString("f2");
             accum = 0;
             frames = 0;
         }

@@ -32,7 +32,7 @@ public class PoolManager : MonoBehaviour
     /// </summary>
     public virtual void ActivarHumoDerrape(GameObject punto)
     {
-        for (int i = 0; i < ((System.Array)array_humo_derrape).Length; i++)
+        for (int i = 0; i < array_humo_derrape.Length; i++)
         {
             if (!array_humo_derrape[i].activeSelf)
             {

@@ -9,7 +9,7 @@ public class PosicionadorGUITextRelativoFondo : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		Vector2 posicion_texto = guiText.pixelOffset;
-		posicion_texto.y = fondo_guitexture.guiTexture.pixelInset.y + fondo_guitexture.guiTexture.pixelInset.height / 2;
+		posicion_texto.y = fondo_guitexture.pixelInset.y + fondo_guitexture.pixelInset.height / 2;
 		
 		guiText.pixelOffset = posicion_texto;
 	

@@ -39,7 +39,7 @@ public class Reset : MonoBehaviour
 
     public virtual void Resetear()
     {
-        if ((UnityEngine.Object)rigidbody) rigidbody.velocity = Vector3.zero;
+        if (rigidbody) rigidbody.velocity = Vector3.zero;
         // The object is unparented before the branch, so a destroyed object is not left attached
         // to its parent.
         transform.parent = null;

@@ -82,7 +82,6 @@ namespace UnityEngine
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
 
         // Only active objects of the scene are found, as in Unity.
         public static GameObject Find(string name) { return Host.SceneObjects().FirstOrDefault(g => g.name == name); }
@@ -102,7 +101,6 @@ namespace UnityEngine
         public GUIText guiText { get { return gameObject.guiText; } }
         public GUITexture guiTexture { get { return gameObject.guiTexture; } }
         public AudioSource audio { get { return gameObject.audio; } }
-        public Light light { get { return gameObject.light; } }
     }
 
     public class Behaviour : Component
