@@ -18,7 +18,7 @@ public class CamaraCarSmooth : MonoBehaviour
     private float diferencia_angulos_camara_target;
     private float variacion_giro_target_frame;
     private float giro_frame_anterior;
-    public float aux;
+    public float factor_giro;
 
     public CamaraCarSmooth () 
     {
@@ -46,8 +46,8 @@ public class CamaraCarSmooth : MonoBehaviour
         diferencia_angulos_camara_target = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, target.transform.eulerAngles.y));
         // The blend factor grows with the size of the angle gap between camera and car, taken the
         // short way round, so large gaps are closed faster whichever way the car turns.
-        aux = diferencia_angulos_camara_target * Time.deltaTime * 100 * smooth_rotacion;
-        transform.rotation = Quaternion.Lerp(transform.rotation, target.transform.rotation, aux);
+        factor_giro = diferencia_angulos_camara_target * Time.deltaTime * 100 * smooth_rotacion;
+        transform.rotation = Quaternion.Lerp(transform.rotation, target.transform.rotation, factor_giro);
         transform.position = new Vector3(target.transform.position.x, target.transform.position.y + altura, target.transform.position.z);
         // Offset is taken along the camera's own rotation, so the camera stays "distancia" units
         // behind where it faces.

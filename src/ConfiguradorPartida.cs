@@ -6,7 +6,7 @@ using UnityEngine;
 [System.Serializable]
 public class ConfiguradorPartida : MonoBehaviour
 {
-    private GameObject puntos_instanciar_coche;
+    private GameObject punto_instanciar_coche;
     private GameObject prefab_coche_player;
     private GameObject player;
     private ControlCochePlayer script_control_coche_player;
@@ -19,10 +19,10 @@ public class ConfiguradorPartida : MonoBehaviour
     {
         // The prefab must be chosen before instantiation below uses it.
         EstablecerCoche();
-        puntos_instanciar_coche = GameObject.Find("PuntoInstanciarPlayer");
+        punto_instanciar_coche = GameObject.Find("PuntoInstanciarPlayer");
         // Requires an object named "PuntoInstanciarPlayer"; the car takes its position and
         // rotation.
-        player = (GameObject) Object.Instantiate(prefab_coche_player, puntos_instanciar_coche.transform.position, puntos_instanciar_coche.transform.rotation);
+        player = (GameObject) Object.Instantiate(prefab_coche_player, punto_instanciar_coche.transform.position, punto_instanciar_coche.transform.rotation);
         script_parametros_coche = (ParametrosCoche) player.GetComponent(typeof(ParametrosCoche));
     }
     

@@ -121,8 +121,8 @@ public class EscenaReglajesCajaCambios : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = mi_skin;
-		// The area starts at 10% of the width and is 90% wide, so on screen it runs past the right
-		// edge by 0% of the width: 0.1 + 0.9 = 1.0.
+		// The area starts at 10% of the width and is 90% wide, so it ends at the right edge:
+		// 0.1 + 0.9 = 1.0.
 		GUILayout.BeginArea(new Rect(pos_x_area, pos_y_area, ancho_area, alto_area));
 		GUILayout.BeginVertical();
 		GUILayout.BeginHorizontal();

@@ -34,15 +34,15 @@ public class GestionarSalida : MonoBehaviour
 
     private float tiempo_salida = default(float);
 
-    private bool semaforo_1_desactivado = default(bool);
+    private bool semaforo_1_activado = default(bool);
 
-    private bool semaforo_2_desactivado = default(bool);
+    private bool semaforo_2_activado = default(bool);
 
-    private bool semaforo_3_desactivado = default(bool);
+    private bool semaforo_3_activado = default(bool);
 
-    private bool semaforo_4_desactivado = default(bool);
+    private bool semaforo_4_activado = default(bool);
 
-    private bool semaforo_5_desactivado = default(bool);
+    private bool semaforo_5_activado = default(bool);
 
     private bool salida_permitida = default(bool);
 
@@ -80,39 +80,39 @@ public class GestionarSalida : MonoBehaviour
     {
         if (!salida_permitida)
         {
-            if (tiempo_semaforo_1 < Time.time && !semaforo_1_desactivado)
+            if (tiempo_semaforo_1 < Time.time && !semaforo_1_activado)
             {
                 semaforo_1.gameObject.SetActive(true);
-                semaforo_1_desactivado = true;
+                semaforo_1_activado = true;
             }
 
-            if (tiempo_semaforo_2 < Time.time && !semaforo_2_desactivado)
+            if (tiempo_semaforo_2 < Time.time && !semaforo_2_activado)
             {
                 semaforo_2.gameObject.SetActive(true);
-                semaforo_2_desactivado = true;
+                semaforo_2_activado = true;
             }
 
-            if (tiempo_semaforo_3 < Time.time && !semaforo_3_desactivado)
+            if (tiempo_semaforo_3 < Time.time && !semaforo_3_activado)
             {
                 semaforo_3.gameObject.SetActive(true);
-                semaforo_3_desactivado = true;
+                semaforo_3_activado = true;
             }
 
-            if (tiempo_semaforo_4 < Time.time && !semaforo_4_desactivado)
+            if (tiempo_semaforo_4 < Time.time && !semaforo_4_activado)
             {
                 semaforo_4.gameObject.SetActive(true);
-                semaforo_4_desactivado = true;
+                semaforo_4_activado = true;
             }
 
-            if (tiempo_semaforo_5 < Time.time && !semaforo_5_desactivado)
+            if (tiempo_semaforo_5 < Time.time && !semaforo_5_activado)
             {
                 semaforo_5.gameObject.SetActive(true);
-                semaforo_5_desactivado = true;
+                semaforo_5_activado = true;
             }
 
             // Release also requires light 5 to have come on, so the car is never released before
             // the full sequence has been shown, even if a frame is skipped.
-            if (tiempo_salida < Time.time && semaforo_5_desactivado)
+            if (tiempo_salida < Time.time && semaforo_5_activado)
             {
                 // Once set, Update skips the whole block, so the lights are switched off only
                 // once.

@@ -10,7 +10,7 @@ public class MostrarFPS : MonoBehaviour
     private float accum;
     private int frames                            = 0;
     private float timeleft;
-    private string Frames;
+    private string Texto_FPS;
     private float Ancho_Pantalla;
     private float Ancho_GUI_FRAMES;
     private float Alto_GUI_FRAMES;
@@ -48,7 +48,7 @@ public class MostrarFPS : MonoBehaviour
         if (timeleft <= 0)
         {
             timeleft = updateInterval;
-            Frames = (accum / frames).ToString("f2");
+            Texto_FPS = (accum / frames).ToString("f2");
             accum = 0;
             frames = 0;
         }
@@ -59,7 +59,7 @@ public class MostrarFPS : MonoBehaviour
         GUI.skin = MiSkin;
         GUI.skin.label.normal.textColor = Color.black;
         GUI.skin.label.fontSize = Screen.width / 40;
-        GUI.Label(new Rect(Posicion_X_FRAMES, Posicion_Y_FRAMES, Ancho_GUI_FRAMES, Alto_GUI_FRAMES), "FPS : " + Frames);
+        GUI.Label(new Rect(Posicion_X_FRAMES, Posicion_Y_FRAMES, Ancho_GUI_FRAMES, Alto_GUI_FRAMES), "FPS : " + Texto_FPS);
     }
     
     public virtual void Main ()
