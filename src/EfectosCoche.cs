@@ -372,9 +372,8 @@ public class EfectosCoche : MonoBehaviour {
                 script_parametros_coche.EstablecerParametrosWheelColliders (superficie, driftando);
             }
             
-            // Releasing or reversing the throttle during a drift ends it and starts the
-            // ParametrosCoche coroutine with 1.5, which suggests torque recovery on exiting the
-            // drift.
+            // Releasing or reversing the throttle during a drift ends it; ParametrosCoche then cuts
+            // the torque and brings it back over 1.5 seconds.
             if((script_control_coche_player.GetInputMotor() <= 0) && (driftando == true)){
                 intentar_drifting = false;
                 driftando = false;

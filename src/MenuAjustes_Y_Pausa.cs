@@ -298,8 +298,8 @@ public class MenuAjustes_Y_Pausa : MonoBehaviour
 				mi_skin.label.fontSize = Screen.width / 40;
 				//Area para los sliders
 				ancho_area = Screen.width / 1.5f;
-				// The height is also taken from width, on purpose or not, so on tall screens the
-				// area can reach past the bottom.
+				// The height is also taken from the width, so on tall screens the area can reach
+				// past the bottom.
 				alto_area = Screen.width / 2;
 				pos_x_area = Screen.width * 0.05f;
 				pos_y_area = Screen.height * 0.10f;
